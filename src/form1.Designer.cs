@@ -670,10 +670,10 @@ namespace WindowsApplication1
 
 			//Make the Shape output Bitmap
 	
-			Bitmap bitmap2 = new Bitmap (maxx-minx, maxy-miny);
+			Bitmap bitmap2 = new Bitmap (maxx-minx+1, maxy-miny+1);
 
-			for(int i=minx; i<maxx; i++)
-				for(int j=miny; j<maxy; j++)
+			for(int i=minx; i<=maxx; i++)
+				for(int j=miny; j<=maxy; j++)
 					bitmap2.SetPixel(i-minx,j-miny,bitmapsave.GetPixel(i,j));
 
 			bitmap2.SetPixel(NS.x+1-minx,NS.y-miny,Color.Red);
