@@ -775,8 +775,11 @@ namespace WindowsApplication1
 
 						NS = GetShape(isource,osource , x,y);
 				
-						if (NS==null)
-							break;
+						if (NS==null)  //no area: keep its pixels out of the next shape
+						{
+							osource = new Bitmap( (int)pictureBox1.Image.PhysicalDimension.Width, (int)pictureBox1.Image.PhysicalDimension.Height);  //not disposed: pictureBox3 shows it
+							continue;
+						}
 
 						if(MoveCenterCheckBox.Checked)  //if the box is checked, re-center the shape.
 						{
@@ -790,6 +793,7 @@ namespace WindowsApplication1
 
 						pictureBox3.Refresh();
 
+						osource.Dispose();
 						osource = new Bitmap( (int)pictureBox1.Image.PhysicalDimension.Width, (int)pictureBox1.Image.PhysicalDimension.Height);
 
 					}
@@ -797,6 +801,8 @@ namespace WindowsApplication1
 
 				}
 			}
+			isource.Dispose();
+			osource.Dispose();
 			ShapeIndexTextBox.Text = "0";
 			GoShapeButton_Click(sender,e);
 		}
@@ -1096,8 +1102,12 @@ namespace WindowsApplication1
 
 						NS = GetShape(isource,osource,x,y);
 
-						if (NS == null)
-							break;
+						if (NS == null)  //no area: keep its pixels out of the next shape
+						{
+							osource.Dispose();
+							osource = new Bitmap( (int)pictureBox2.Image.PhysicalDimension.Width, (int)pictureBox2.Image.PhysicalDimension.Height);
+							continue;
+						}
 						
 						if(MoveCenterCheckBox.Checked)  //if the box is checked, re-center the shape.
 						{
@@ -1162,6 +1172,7 @@ namespace WindowsApplication1
   
 						Evaluate(NS);
 
+						osource.Dispose();
 						osource = new Bitmap( (int)pictureBox2.Image.PhysicalDimension.Width, (int)pictureBox2.Image.PhysicalDimension.Height);
         
 					}
@@ -1170,7 +1181,8 @@ namespace WindowsApplication1
 				}
 
 			}
-					
+			isource.Dispose();
+			osource.Dispose();
 		}
 
 		/////////////////////////////////////        Misc Rotines     ////////////////////
@@ -1189,10 +1201,10 @@ namespace WindowsApplication1
 		private void GoShapeButton_Click(object sender, System.EventArgs e)
 		{
 			
-			int x = int.Parse(ShapeIndexTextBox.Text);
+			int x;
 
-			if (x >= KnownShapes.Count || x <0)
-				MessageBox.Show("Shape #" + x+" does not exist.");
+			if (!int.TryParse(ShapeIndexTextBox.Text, out x) || x >= KnownShapes.Count || x <0)
+				MessageBox.Show("Shape #" + ShapeIndexTextBox.Text+" does not exist.");
 			else 
 			{
 				drawshape(((Mshape)KnownShapes[x]));
@@ -1203,16 +1215,16 @@ namespace WindowsApplication1
 
 		private void SetShapeNameButton_Click(object sender, System.EventArgs e)
 		{
-			int x = int.Parse(ShapeIndexTextBox.Text);
-			if (x >= KnownShapes.Count || x < 0)
-				MessageBox.Show("Shape #" + x+" does not exist.");
+			int x;
+			if (!int.TryParse(ShapeIndexTextBox.Text, out x) || x >= KnownShapes.Count || x < 0)
+				MessageBox.Show("Shape #" + ShapeIndexTextBox.Text+" does not exist.");
 			else
 				((Mshape)KnownShapes[x]).name = ShapeNameTextBox.Text;
 		}
 
 		private void LibRightButton_Click(object sender, System.EventArgs e)
 		{
-			int x = int.Parse(ShapeIndexTextBox.Text) +1; 
+			int x = int.TryParse(ShapeIndexTextBox.Text, out x) ? x + 1 : -1; 
 			if (x >= KnownShapes.Count || x < 0) 
 				return;
 			ShapeIndexTextBox.Text = x.ToString();
@@ -1221,7 +1233,7 @@ namespace WindowsApplication1
 
 		private void LibLeftButton_Click(object sender, System.EventArgs e)
 		{
-			int x = int.Parse(ShapeIndexTextBox.Text) - 1; 
+			int x = int.TryParse(ShapeIndexTextBox.Text, out x) ? x - 1 : -1; 
 			if (x >= KnownShapes.Count || x < 0) 
 				return;
 			ShapeIndexTextBox.Text = x.ToString();
@@ -1231,14 +1243,32 @@ namespace WindowsApplication1
 		private void LoadCompImgButton_Click(object sender, System.EventArgs e)
 		{
 			if(openFileDialog.ShowDialog()== DialogResult.OK)
-				pictureBox2.Image = Image.FromFile(openFileDialog.FileName);			
+				try
+				{
+					Image old = pictureBox2.Image;
+					pictureBox2.Image = Image.FromFile(openFileDialog.FileName);
+					old.Dispose();
+				}
+				catch (OutOfMemoryException)  //Image.FromFile's answer to a file that is not an image
+				{
+					MessageBox.Show(openFileDialog.FileName + " is not an image.");
+				}
 
 		}
 
 		private void LoadLibImgButton_Click(object sender, System.EventArgs e)
 		{
 			if(openFileDialog.ShowDialog()== DialogResult.OK)
-				pictureBox1.Image = Image.FromFile(openFileDialog.FileName);				
+				try
+				{
+					Image old = pictureBox1.Image;
+					pictureBox1.Image = Image.FromFile(openFileDialog.FileName);
+					old.Dispose();
+				}
+				catch (OutOfMemoryException)  //Image.FromFile's answer to a file that is not an image
+				{
+					MessageBox.Show(openFileDialog.FileName + " is not an image.");
+				}
 		}
 
 		private void ShapeNameTextBox_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
@@ -1251,8 +1281,7 @@ namespace WindowsApplication1
 		{
 			if(e.KeyChar == '\r' || e.KeyChar == '\n')
 			{
-				MOE = int.Parse(MOETextBox.Text); //margin of error
-				if (MOE>20 || MOE < 0)
+				if (!int.TryParse(MOETextBox.Text, out MOE) || MOE>20 || MOE < 0) //margin of error
 				{
 					MessageBox.Show("Number of angles must be between 0 - 20");
 					MOE=4;
@@ -1267,8 +1296,7 @@ namespace WindowsApplication1
 			{
 
 				
-				step = int.Parse(PixelDistTextBox.Text);  //how many pixels to 'jump' to outline an image.
-				if (step > 10 || step < 2 )
+				if (!int.TryParse(PixelDistTextBox.Text, out step) || step > 10 || step < 2 )  //how many pixels to 'jump' to outline an image.
 				{
 					MessageBox.Show("Step must be between 2 - 10");
 					step=5;
