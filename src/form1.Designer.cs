@@ -707,7 +707,7 @@ namespace WindowsApplication1
 			{
 
 				rx=ox; ry=oy;
-				double Angle = i * modifier / 180.0 * 3.141592653589793;
+				double Angle = i * modifier / 180.0 * Math.PI;
 
 				double ansin = Math.Sin(Angle)/2;
 				double ancos = Math.Cos(Angle)/2;
