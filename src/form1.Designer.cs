@@ -912,14 +912,14 @@ namespace WindowsApplication1
 			nl.Text ="";
 
 
-			npb.BackColor = nl.ForeColor =Color.FromArgb((int)(255.0*(1-Bsum/360.0)),0,(int)(255.0*(Bsum/360.0)));
+			npb.BackColor = nl.ForeColor =Color.FromArgb((int)(255.0*(1-Bsum/Angles)),0,(int)(255.0*(Bsum/Angles)));
 
 			if (l==0)
 			{
 				
 				nl.Text += "This shape is the MOST similar to a "+((Mshape)KnownShapes[BestS]).name;
 	
-				if (Bsum/360.0 < 0.75 && MessageBox.Show("This Shape is less than 75% similar to\nthe other shapes in the library.\nWould you like to add it to the library?","Add Non-Similar Shape?",MessageBoxButtons.YesNo) == DialogResult.Yes)
+				if (Bsum/Angles < 0.75 && MessageBox.Show("This Shape is less than 75% similar to\nthe other shapes in the library.\nWould you like to add it to the library?","Add Non-Similar Shape?",MessageBoxButtons.YesNo) == DialogResult.Yes)
 				{
 					m.name = "New Shape";
 					KnownShapes.Add(m);
@@ -950,7 +950,7 @@ namespace WindowsApplication1
 			else
 				nl.Text += "\r\nSize reduced to %:"+ Convert.ToString((bestSize * 100 ) );
 
-			nl.Text += "\r\nSimalarity %:" +Convert.ToString(Bsum * 100.0/360.0) +"\r\n\r\n";
+			nl.Text += "\r\nSimalarity %:" +Convert.ToString(Bsum * 100.0/Angles) +"\r\n\r\n";
 
 	
 			ResultLabels.Add(nl);
@@ -986,11 +986,11 @@ namespace WindowsApplication1
 					csum=0;
 					for (j = 0; j < Angles; j++)
 					{
-						sumic = compairRPoints(m.ptslist[j],n.ptslist[(j + k)%360],1.0);
+						sumic = compairRPoints(m.ptslist[j],n.ptslist[(j + k)%Angles],1.0);
 
 						if (sumic > .01)
 							csum += sumic;
-						dx += FindScaleingDiffRPoints(m.ptslist[j], n.ptslist[(j + k)%360]);
+						dx += FindScaleingDiffRPoints(m.ptslist[j], n.ptslist[(j + k)%Angles]);
 
 					}
 
@@ -1002,11 +1002,11 @@ namespace WindowsApplication1
 					}
 
 
-					dx = dx / 360;
+					dx = dx / Angles;
 					csum=0;
 					for (j = 0; j < Angles; j++)
 					{
-						sumic = compairRPoints(m.ptslist[j],n.ptslist[(j + k)%360], dx);
+						sumic = compairRPoints(m.ptslist[j],n.ptslist[(j + k)%Angles], dx);
 						if (sumic > .01)
 							csum += sumic;  
 					}
