@@ -933,8 +933,8 @@ namespace WindowsApplication1
 
 		
 	
-			nl.Text +="\r\nOffset by (" + Convert.ToString((int)(m.x-((Mshape)KnownShapes[BestS]).x))
-				     +","  + Convert.ToString((int)(m.y- ((Mshape)KnownShapes[BestS]).y))+")";
+			nl.Text +="\r\nOffset by (" + Convert.ToString(m.x-((Mshape)KnownShapes[BestS]).x)
+				     +","  + Convert.ToString(m.y- ((Mshape)KnownShapes[BestS]).y)+")";
 
 			if(360-BAngle < 180)
 				nl.Text += "\r\nRotated CW :"+Convert.ToString(((360-BAngle)));
@@ -997,7 +997,7 @@ namespace WindowsApplication1
 					if (csum > Bsum)
 					{
 						Bsum = csum;
-						iangle = (int) (k*1.0) ;
+						iangle = k;
 						bestsize = 1; x=c;
 					}
 
@@ -1014,7 +1014,7 @@ namespace WindowsApplication1
 					if (csum > Bsum)
 					{
 						Bsum = csum;
-						iangle = (int)(k*1.0);
+						iangle = k;
 						bestsize = dx; x=c;
 					}
 					dx=0;
@@ -1188,12 +1188,10 @@ namespace WindowsApplication1
 		/////////////////////////////////////        Misc Rotines     ////////////////////
 
 
-		private void drawshape(Form1.Mshape m)
+		private void drawshape(Mshape m)
 
 		{
-			Bitmap oBitmap = m.Image;
-
-			pictureBox3.Image = oBitmap;
+			pictureBox3.Image = m.Image;
 			pictureBox3.Refresh();
 
 			return;
